@@ -71,6 +71,24 @@ namespace PelreLin.Tests
                 codec.GetCableConfiguration(new List<int> { 101, 201 }, usbOnly, "V08"));
         }
 
+        [Fact]
+        public void RoundTripsMiddleVersionOfThreeVersionMetaFile()
+        {
+            XDocument doc = XDocument.Load(SampleFile);
+            XElement v08 = doc.Root.Element("SynapseVersion");
+            v08.AddBeforeSelf(new XElement(v08));
+            v08.AddAfterSelf(new XElement(v08));
+            doc.Root.Elements("SynapseVersion").First().SetAttributeValue("version", "V07");
+            doc.Root.Elements("SynapseVersion").Last().SetAttributeValue("version", "V09");
+            SynapseCodec codec = new SynapseCodec(WriteMetaFile(doc.ToString()));
+
+            string buffer = codec.GetSynapseBuffer(FullValues, "V08");
+
+            Assert.Equal(FullBuffer, buffer);
+            Assert.Equal(FullValues, codec.GetCableConfiguration(buffer, "V08"));
+            Assert.Equal(FullValues, codec.GetCableConfiguration(FullValues.Keys.ToList(), buffer, "V08"));
+        }
+
         [Theory]
         [InlineData(null)]
         [InlineData("<OtherRoot><SynapseVersion version=\"V08\" /></OtherRoot>")]

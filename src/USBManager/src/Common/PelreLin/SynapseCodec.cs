@@ -71,9 +71,9 @@ namespace PelreLin
             List<string> _ConfigParameterCategory = new List<string>();
             try
             {
-                int k = 0;
                 foreach (string key in dict.Keys)
                 {
+                    int k = 0;
                     foreach (SynapseVersion s in sbm.SynapseVersions)
                     {
                         k++;
@@ -468,13 +468,13 @@ namespace PelreLin
         private Dictionary<string, List<string>> ParametersOfParticularType(Dictionary<string, List<string>> dict, Dictionary<string, int>
             lengthOfTheCableEntery, string version, Dictionary<int, string> cableConfigParameterCategory)
         {
-            int j = 0;
             SynapseBufferMetaData metaData = MetaObject;
             List<string> defaultParameters;
             List<string> _scannerparameter1 = new List<string>();
             Dictionary<string, List<string>> configParam = new Dictionary<string, List<string>>();
             foreach (string key in dict.Keys)
             {
+                int j = 0;
                 defaultParameters = dict[key];
                 foreach (SynapseVersion sv in metaData.SynapseVersions)
                 {
