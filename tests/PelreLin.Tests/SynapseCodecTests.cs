@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -42,9 +43,37 @@ namespace PelreLin.Tests
         }
 
         [Fact]
+        public void MissingElementsTakeNothingFromEarlierOnes()
+        {
+            XDocument doc = XDocument.Load(SampleFile);
+            XElement ife2 = doc.Descendants("SynapseCable").Last();
+            ife2.Elements().Where(e => e.Name != "SynapseParameters").Remove();
+            ife2.Descendants("StartByteIndex").First().Remove();
+            ife2.AddAfterSelf(new XElement("SynapseCable", new XAttribute("ID", "EMPTY")));
+            doc.Root.Add(new XElement("SynapseVersion", new XAttribute("version", "V09")));
+
+            Collection<SynapseVersion> versions = new SynapseCodec(WriteMetaFile(doc.ToString())).MetaObject.SynapseVersions;
+
+            SynapseCable[] cables = versions[0].SynapseCables.ToArray();
+            Assert.Equal(("", 0, 0), (cables[1].CableName, cables[1].BufferSize, cables[1].SynapseParameters[0].StartByteIndex));
+            Assert.Empty(cables[2].SynapseParameters);
+            Assert.Equal((0, 0), (versions[1].MaxBufferSize, versions[1].SynapseCables.Count));
+        }
+
+        [Fact]
         public void EncodesValuesIntoBuffer()
         {
             Assert.Equal(FullBuffer, new SynapseCodec(SampleFile).GetSynapseBuffer(FullValues, "V08"));
+        }
+
+        [Fact]
+        public void EncodingCountsHeaderOctetsAgainstMaxBufferSize()
+        {
+            // The sample values take 14 cable octets, so with the 2 header octets they need MaxBufferSize 16.
+            string xml = File.ReadAllText(SampleFile);
+
+            Assert.Equal(FullBuffer.Substring(0, 79), new SynapseCodec(WriteMetaFile(xml.Replace(">20<", ">16<"))).GetSynapseBuffer(FullValues, "V08"));
+            Assert.Throws<BufferEncodingFailedException>(() => new SynapseCodec(WriteMetaFile(xml.Replace(">20<", ">15<"))).GetSynapseBuffer(FullValues, "V08"));
         }
 
         [Fact]

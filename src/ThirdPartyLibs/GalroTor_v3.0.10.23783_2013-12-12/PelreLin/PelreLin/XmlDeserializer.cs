@@ -56,6 +56,8 @@ namespace PelreLin {
 
 					foreach (XmlNode xver in xlistver) {
 						verxml = string.IsNullOrEmpty(xver.Attributes["version"].InnerText) ? string.Empty : xver.Attributes["version"].InnerText;
+						MaxBuf = 0;
+						scs = new Collection<SynapseCable>();
 						foreach (XmlNode Xsver in xver.ChildNodes) {
 							switch (Xsver.LocalName) {
 								case "MaxBufferSize":
@@ -69,6 +71,9 @@ namespace PelreLin {
 									foreach (XmlNode Cbxml in Caxml) {
 										if (Cbxml.LocalName.Equals("SynapseCable")) {
 											ScableID = string.IsNullOrEmpty(Cbxml.Attributes["ID"].InnerText) ? string.Empty : Cbxml.Attributes["ID"].InnerText;
+											Scablename = string.Empty;
+											BufSize = 0;
+											sps = new Collection<SynapseParameter>();
 											foreach (XmlNode Cblxml in Cbxml.ChildNodes) {
 												switch (Cblxml.LocalName) {
 													case "Name":
@@ -86,6 +91,8 @@ namespace PelreLin {
 															if (Pmxml.LocalName.Equals("SynapseParameter")) {
 																bResult = Int32.TryParse(Pmxml.Attributes["ID"].InnerText, out intParmID);
 																ParmID = bResult ? intParmID : 0;
+																SParmname = string.Empty;
+																StartByte = BitOff = Len = 0;
 																foreach (XmlNode Pmlxml in Pmxml.ChildNodes) {
 																	switch (Pmlxml.LocalName) {
 																		case "Name":

@@ -439,10 +439,10 @@ namespace PelreLin
                     j++;
                     if (sv.Version.Equals(version))
                     {
-                        if (arr1.Count <= sv.MaxBufferSize)
+                        if (arr1.Count + 2 <= sv.MaxBufferSize) // the cable count and reserved octets come first
                             break;
                         else
-                            throw new BufferEncodingFailedException("Invalid Synapse Buffer Size: " + arr1.Count);
+                            throw new BufferEncodingFailedException("Invalid Synapse Buffer Size: " + (arr1.Count + 2));
                     }
                     else
                     {
