@@ -4,7 +4,7 @@ using System.IO;
 using System.Xml;
 
 namespace PelreLin {
-	internal static class XMlDeserializer {
+	internal static class XmlDeserializer {
 		
 	#region "De Serializer and Instantiation"
 
@@ -13,7 +13,7 @@ namespace PelreLin {
 		/// </summary>
 		/// <param name="SynapseBufferMetaFile">XML File Location</param>
 		/// <returns>Returns the SynapseBufferMetaData</returns>
-		internal static SynapseBufferMetaData Deserializer(string SynapseBufferMetaFile) {
+		internal static SynapseBufferMetaData Deserialize(string SynapseBufferMetaFile) {
 			SynapseBufferMetaData syna = null;
 			try {
 				String path = SynapseBufferMetaFile;

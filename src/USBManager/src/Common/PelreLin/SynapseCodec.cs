@@ -32,7 +32,7 @@ namespace PelreLin
         {
             if (File.Exists(metaFile))
             {
-                sbm = XMlDeserializer.Deserializer(metaFile);
+                sbm = XmlDeserializer.Deserialize(metaFile);
             }
             else
             {
