@@ -234,8 +234,8 @@ namespace PelreLin
             string builtBuffer = string.Empty;
             List<string> listOfCableType = new List<string>();
             Dictionary<string, int> lengthOfTheCableEntery = new Dictionary<string, int>();
-            List<int> test = new List<int>();
-            List<int> arr_BYTE4 = new List<int>();
+            List<int> usedByteIndexes = new List<int>();
+            List<int> startByteIndexes = new List<int>();
             Dictionary<string, List<string>> dict = new Dictionary<string, List<string>>();
             Dictionary<string, List<string>> configParam;
             List<string> hexBuffer = new List<string>();
@@ -260,11 +260,11 @@ namespace PelreLin
                             {
                                 if (cableConfigParameterCategory.ContainsKey(sp.ID))
                                 {
-                                    int flag = 0;
+                                    int parsedValue = 0;
                                     int result = 0;
                                     bool isNum = false;
-                                    isNum = int.TryParse(cableConfigParameterCategory[sp.ID], out flag);
-                                    result = isNum ? flag : 0;
+                                    isNum = int.TryParse(cableConfigParameterCategory[sp.ID], out parsedValue);
+                                    result = isNum ? parsedValue : 0;
 
                                     string[] tempBinaryValue = IntToBinary(result, 8);
                                     string myvalue = string.Empty; // Reversing binary value to get back actual binaryvalue of put in the config dictionary
@@ -278,7 +278,7 @@ namespace PelreLin
                                         if (binaryString.Length <= sp.LengthInBits)
                                         {
                                             local_confCategoryDictionary.Add(sp.ID, cableConfigParameterCategory[sp.ID]);
-                                            arr_BYTE4.Add(sp.StartByteIndex);
+                                            startByteIndexes.Add(sp.StartByteIndex);
                                             listOfCableType.Add(sp.ID.ToString(CultureInfo.InvariantCulture));
                                         }
                                         else
@@ -288,22 +288,22 @@ namespace PelreLin
                                     }
                                 }
                             }
-                            if (arr_BYTE4.Count != 0)
+                            if (startByteIndexes.Count != 0)
                             {
-                                test = arr_BYTE4.Distinct().ToList();
-                                test.Sort();
+                                usedByteIndexes = startByteIndexes.Distinct().ToList();
+                                usedByteIndexes.Sort();
                                 // if the supported cable lenght is shorter than the supporting lenght it has to match if not the following functionaly will take over.
-                                if ((test[(test.Count - 1)] + 1) < sc.BufferSize)
+                                if ((usedByteIndexes[(usedByteIndexes.Count - 1)] + 1) < sc.BufferSize)
                                 {
                                     lengthOfTheCableEntery.Add(sc.Id, sc.BufferSize);
                                 }
                                 else
-                                    lengthOfTheCableEntery.Add(sc.Id, test[(test.Count - 1)] + 1);
+                                    lengthOfTheCableEntery.Add(sc.Id, usedByteIndexes[(usedByteIndexes.Count - 1)] + 1);
 
                                 ListOfCableId.Add(sc.Id);
 
                                 dict.Add(sc.Id, listOfCableType);
-                                arr_BYTE4.Clear();
+                                startByteIndexes.Clear();
                               
                             }
                             if (local_confCategoryDictionary.Keys.Count == cableConfigParameterCategory.Keys.Count)
@@ -469,13 +469,13 @@ namespace PelreLin
             lengthOfTheCableEntery, string version, Dictionary<int, string> cableConfigParameterCategory)
         {
             SynapseBufferMetaData metaData = MetaObject;
-            List<string> defaultParameters;
-            List<string> _scannerparameter1 = new List<string>();
+            List<string> parameterIds;
+            List<string> cableBuffer = new List<string>();
             Dictionary<string, List<string>> configParam = new Dictionary<string, List<string>>();
             foreach (string key in dict.Keys)
             {
                 int j = 0;
-                defaultParameters = dict[key];
+                parameterIds = dict[key];
                 foreach (SynapseVersion sv in metaData.SynapseVersions)
                 {
                     j++;
@@ -486,10 +486,10 @@ namespace PelreLin
                             if (sc.Id == key)
                             {
                                 int lengthOfCable = lengthOfTheCableEntery[key];
-                                _scannerparameter1 = ListOfStringBuffer(defaultParameters, sc, lengthOfCable, cableConfigParameterCategory);
+                                cableBuffer = ListOfStringBuffer(parameterIds, sc, lengthOfCable, cableConfigParameterCategory);
                                 if (!configParam.ContainsKey(sc.Id))
                                 {
-                                    configParam.Add(sc.Id, _scannerparameter1);
+                                    configParam.Add(sc.Id, cableBuffer);
                                     break;
                                 }
                             }
@@ -549,15 +549,14 @@ namespace PelreLin
                     }
             }
 
-            string cableIdBuffer = SynapseArrBuffer[0];
-            int SynpaseCableId = Convert.ToInt32(cableIdBuffer, 16);
+            int cableCount = Convert.ToInt32(SynapseArrBuffer[0], 16);
             List<string> ConfigParameterCategory = new List<string>();
             for (int i = 2; i < SynapseArrBuffer.Length; i++) // the first two octets are the cable count and a reserved byte
             {
                 ConfigParameterCategory.Add(SynapseArrBuffer[i]);
             }
 
-            for (int i = 0; i < SynpaseCableId; i++)
+            for (int i = 0; i < cableCount; i++)
             {
                 int lenghtOfCable = Convert.ToInt32(ConfigParameterCategory[4], 16);
                 List<string> lengthOfTheBufferArray = new List<string>();
@@ -588,21 +587,21 @@ namespace PelreLin
         }
         #endregion
 
-        #region  MicMac Methods
+        #region  Helper Methods
         /// <summary>
         /// The list of string buffer.
         /// </summary>
-        /// <param name="_scannerparameter1">The default scanner values</param>
+        /// <param name="parameterIds">The IDs of the parameters to set</param>
         /// <param name="sc">The synapse cable.</param>
         /// <param name="lengthOfTheCableType">The length of cables to be added.</param>
         /// <param name="CableConfigParamCategory"> The para details.</param>
         /// <returns>List of buffer string.</returns>
-        private static List<string> ListOfStringBuffer(List<string> _scannerparameter1, SynapseCable sc, int lengthOfTheCableType, Dictionary<int, string> CableConfigParamCategory)
+        private static List<string> ListOfStringBuffer(List<string> parameterIds, SynapseCable sc, int lengthOfTheCableType, Dictionary<int, string> CableConfigParamCategory)
         {
             List<string> _buffer1 = new List<string>();
             string joinBuffer = " ";
             int returnTryParse = 0;
-            int value1 = 0;
+            int parameterId = 0;
             bool res = false;
             for (int k = 0; k < 8; k++)
             {
@@ -616,25 +615,24 @@ namespace PelreLin
                 _buffer1.Add(joinBuffer.Trim(' '));
             }
 
-            foreach (string ho in _scannerparameter1)
+            foreach (string parameterIdText in parameterIds)
             {
                 foreach (SynapseParameter sp in sc.SynapseParameters)
                 {
-                    res = int.TryParse(ho, out returnTryParse);
-                    value1 = res ? returnTryParse : 0;
+                    res = int.TryParse(parameterIdText, out returnTryParse);
+                    parameterId = res ? returnTryParse : 0;
 
-                    if (sp.ID == value1)
+                    if (sp.ID == parameterId)
                     {
                         int byte1 = sp.StartByteIndex;  // index of the byte holding the parameter
                         int byte1Position = sp.StartBitOffset;// start position bit within that byte
                         int NumberOfBits = sp.LengthInBits;// number of bits taken from the start position
 
-                        string cableBufferFiveValue = CableConfigParamCategory[value1];
-                        int FiveValue = int.Parse(cableBufferFiveValue, CultureInfo.InvariantCulture);
+                        int parameterValue = int.Parse(CableConfigParamCategory[parameterId], CultureInfo.InvariantCulture);
                         string[] buff1 = new string[8];
-                        if (FiveValue != 0)
+                        if (parameterValue != 0)
                         {
-                            buff1 = IntToBinary(FiveValue, NumberOfBits);
+                            buff1 = IntToBinary(parameterValue, NumberOfBits);
                             int j = 0;
                             string buffer1 = _buffer1[byte1];
                             // changed the buffer reading from the bufferString.
