@@ -16,7 +16,6 @@ namespace PelreLin {
 		internal static SynapseBufferMetaData Deserialize(string SynapseBufferMetaFile) {
 			SynapseBufferMetaData syna = null;
 			try {
-				String path = SynapseBufferMetaFile;
 				string verxml = string.Empty;
 				SynapseParameter sparm;
 				SynapseCable scable;
@@ -37,8 +36,8 @@ namespace PelreLin {
 				Collection<SynapseCable> scs = new Collection<SynapseCable>();
 				XmlDocument doc = new XmlDocument();
 				doc.XmlResolver = null;
-				if (File.Exists(path)) {
-					doc.Load(path);
+				if (File.Exists(SynapseBufferMetaFile)) {
+					doc.Load(SynapseBufferMetaFile);
 					XmlElement rootnode = doc.DocumentElement;
 					if (rootnode.LocalName != "SynapseBufferMetaData") {
                         throw new SynapseBufferMetaDataLoadingFailedException(String.Concat("Invalid Meta File!,"

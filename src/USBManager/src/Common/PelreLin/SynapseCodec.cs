@@ -145,7 +145,7 @@ namespace PelreLin
             catch (BufferDecodingFailedException ec)
             {
                 cableConfigParameterCategory = null;
-                throw new BufferDecodingFailedException("Synapse Buffer Decoding Failed: " + ec.Message + "\n" + ec.StackTrace, ec.InnerException == null ? null : ec.InnerException);
+                throw new BufferDecodingFailedException("Synapse Buffer Decoding Failed: " + ec.Message + "\n" + ec.StackTrace, ec.InnerException);
             }
             catch (Exception e)
             {
@@ -204,7 +204,7 @@ namespace PelreLin
             catch (BufferDecodingFailedException ec)
             {
                 returncableConfigParameterCategory = null;
-                throw new BufferDecodingFailedException("Synapse Buffer Decoding Failed: " + ec.Message + "\n" + ec.StackTrace, ec.InnerException == null ? null : ec.InnerException);
+                throw new BufferDecodingFailedException("Synapse Buffer Decoding Failed: " + ec.Message + "\n" + ec.StackTrace, ec.InnerException);
             }
             catch (Exception e)
             {
@@ -338,7 +338,7 @@ namespace PelreLin
             catch (BufferEncodingFailedException ec)
             {
                 builtBuffer = string.Empty;
-                throw new BufferEncodingFailedException("Synapse Buffer Encoding Failed: " + ec.Message + "\n" + ec.StackTrace, ec.InnerException == null ? null : ec.InnerException);
+                throw new BufferEncodingFailedException("Synapse Buffer Encoding Failed: " + ec.Message + "\n" + ec.StackTrace, ec.InnerException);
             }
             catch (Exception e)
             {
@@ -512,10 +512,9 @@ namespace PelreLin
 
         private Dictionary<string, List<string>> DecodedBufferString(string HexBufferString, string version)
         {
-            string synapseBufferString = HexBufferString;
             SynapseBufferMetaData metaData = MetaObject;
             Dictionary<string, List<string>> decodedBufferString = new Dictionary<string, List<string>>();
-            string[] SynapseArrBuffer = synapseBufferString.Split(' ');
+            string[] SynapseArrBuffer = HexBufferString.Split(' ');
             if (SynapseArrBuffer.Contains(string.Empty) || SynapseArrBuffer.Contains(null))
             {
                 for (int i = 0; i < SynapseArrBuffer.Length - 1; i++)
