@@ -19,11 +19,11 @@ namespace PelreLin {
 		/// With Version, Cable &amp; Buffer Params
 		/// </summary>
 		internal SynapseVersion(string version, Collection<SynapseCable> sc
-			, int buffers)
+			, int maxBufferSize)
 		{
 			this.versionField = version;
 			this._SynapseCables = sc;
-			this.maxBufferSize = buffers;
+			this.maxBufferSize = maxBufferSize;
 		}
 
 		#region Properties
